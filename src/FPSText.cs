@@ -14,8 +14,8 @@ public class FPSText : MonoBehaviour
     {
         InputMaster c = InputManager.Input;
 
-        // Uses the shared InputManager.Input instead of a new InputMaster; only the ToggleDebug
-        // handler is removed in OnDisable.
+        // Uses the shared InputManager.Input instead of a new InputMaster; both handlers are removed
+        // in OnDisable.
         c.UI.ToggleDebug.started += Toggle;
         c.UI.PauseEditor.started += Pause;
         
@@ -49,10 +49,11 @@ public class FPSText : MonoBehaviour
     }
 
     void Pause(InputAction.CallbackContext c) {
-        
+        Debug.Break();
     }
 
     void OnDisable() {
         InputManager.Input.UI.ToggleDebug.started -= Toggle;
+        InputManager.Input.UI.PauseEditor.started -= Pause;
     }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using static PlayerScript;
+using static Player;
 
 public class HealthBarScript : MonoBehaviour
 {

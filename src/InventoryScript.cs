@@ -22,12 +22,14 @@ public class InventoryScript : UIElement
         // All 70 slots are made up front; items past index 69 get no slot.
         for (int i = 0; i < MAX_SLOTS; i++)
         {
-            // index is never used; the slot is built from i directly.
+            // index keeps this slot's own number for its hover.
             int index = i;
             GameObject g = Instantiate(itemSlot, slotParent);
             ItemSlotScript c = g.GetComponent<ItemSlotScript>();
             
             c.UpdateSlot(Inventory.GetSlot(i));
+            c.hover = () => OnHover(index);
+            c.stophover = () => info.Show(false);
             slots.Add(c);
         }
 

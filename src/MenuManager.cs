@@ -10,14 +10,14 @@ public class MenuManager : MonoBehaviour
     public List<CanvasGroup> Menus;
 
     /// <summary>
-    /// With no save under PLAYER_ID, a new default SaveSlot is used.
+    /// With no save under PLAYER_ID, a new default SaveSlot is used. It becomes the save being played.
     /// </summary>
     SaveSlot Load() {
         SaveSlot slot = new SaveSlot();
         if (SaveManager.HasKey(LoadingManager.PLAYER_ID))
             slot = SaveManager.Load<SaveSlot>(LoadingManager.PLAYER_ID);
         
-        return slot;
+        return GameManager.CurrentSave = slot;
     }
 
     public void PlayOnline() {

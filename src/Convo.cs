@@ -1,0 +1,6 @@
+[System.Serializable]
+public class Convo
+{
+    public string npcName;
+    public Dialogue Dialogue;
+}

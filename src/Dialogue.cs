@@ -1,0 +1,5 @@
+[System.Serializable]
+public class Dialogue
+{
+    public string[] Text;
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class GeneratedTiles
+{
+    public float place;
+}

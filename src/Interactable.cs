@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public interface Interactable
+{
+    void Interact(PlayerInteraction interaction);
+    GameObject GetObject();
+    string GetInteractionSpec();
+}
