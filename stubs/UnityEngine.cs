@@ -57,6 +57,7 @@ namespace UnityEngine
             {
                 var k = (Component)c.MemberwiseClone();
                 k.gameObject = g;
+                if (k is Behaviour b) b.started = false;
                 g.components.Add(k);
                 map[c] = k;
             }

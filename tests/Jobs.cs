@@ -193,10 +193,11 @@ public class Jobs
     [Fact]
     public void FpsCounterAndPause()
     {
-        var s = Screens(Hub + "press f3; wait 0.6; screen; press p; wait 1; screen; press p; wait 1; press f3; screen");
+        // In a second scene, so the first scene's counter is gone.
+        var s = Screens(Hub + "move -3.5 0; wait 0.1; press e; wait 1.5; press f3; wait 0.6; screen; press p; wait 1; screen; press p; wait 1; press f3; screen");
         Assert.Contains("text FPS: 50", s[0]);
-        Assert.Equal(Line(s[0], "Hub"), Line(s[1], "Hub"));
-        Assert.NotEqual(Line(s[1], "Hub"), Line(s[2], "Hub"));
+        Assert.Equal(Line(s[0], "House"), Line(s[1], "House"));
+        Assert.NotEqual(Line(s[1], "House"), Line(s[2], "House"));
         Assert.DoesNotContain("FPS", s[2]);
     }
 
