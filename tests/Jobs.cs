@@ -103,7 +103,7 @@ public class Jobs
     [Fact]
     public void InventoryMergesDropsOnlineAndOffline()
     {
-        var s = Screens(Hub + "move 1 0; " + Light + "wait 0.7; " + Light + "wait 0.3; move 39 0; wait 1; " + Light + "wait 0.7; " + Light + "wait 0.5; screen");
+        var s = Screens(Hub + KillCrate + "move 39 0; wait 1; " + Light + "wait 0.7; " + Light + "wait 0.5; screen");
         Assert.DoesNotContain("entity ", s[0]);
         Assert.Contains("inventory 5 Wood", s[0]);
         Assert.Contains("xp 30 level 0", s[0]);
@@ -112,7 +112,7 @@ public class Jobs
     [Fact]
     public void InventoryWindowShowsTheHoveredItem()
     {
-        var s = Screens(Hub + "move 1 0; " + Light + "wait 0.7; " + Light + "wait 0.5; press tab; wait 0.2; hover 0; wait 0.2; screen; hover 1; wait 0.2; screen");
+        var s = Screens(Hub + KillCrate + "press tab; wait 0.2; hover 0; wait 0.2; screen; hover 1; wait 0.2; screen");
         Assert.Contains("panel Inventory 1.00", s[0]);
         Assert.Contains("text InfoTitle: Wood", s[0]);
         Assert.Contains("text Amount: 2", s[0]);

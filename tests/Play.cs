@@ -10,6 +10,7 @@ static class Play
 {
     public const string Hub = "click MenuManager.PlayOffline; wait 1.5; ";
     public const string Light = "press <Mouse>/leftButton; release <Mouse>/leftButton; ";
+    public const string KillCrate = "move 1 0; " + Light + "wait 0.7; " + Light + "wait 0.5; ";
 
     public static string Output(string commands, string data = null, string reachability = "ReachableViaLocalAreaNetwork")
     {
