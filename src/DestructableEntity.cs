@@ -105,12 +105,14 @@ public class DestructableEntity : Entity, IDamageable
     public int GetHealth() => health;
     public Material replaceMaterial;
     Tween knock;
+    bool dead;
     public virtual void Damage(DamageInfo dmg)
     {
         onDamage?.Invoke();
-        startPos = transform.position;
-        // A new hit during the 0.05 s knock does not restart it, so the object returns to the
-        // position it had when the knock began.
+        // A hit while the knock or its return still moves the object keeps the position it stood
+        // at, and a new hit during the 0.05 s knock does not restart it.
+        if (!DOTween.IsTweening(transform))
+            startPos = transform.position;
         if (!knock.IsActive())
         {
             knock = transform.DOMove(startPos + dmg.dir * .1f, .05f);
@@ -156,9 +158,10 @@ public class DestructableEntity : Entity, IDamageable
         healthBar.UpdateHP(hp, health);
 
         // Death is handled here, so it runs on every client whose health change reaches this
-        // point, each granting XP and drops.
-        if (hp <= 0)
+        // point, each granting XP and drops once; later hits on the dying object grant nothing.
+        if (hp <= 0 && !dead)
         {
+            dead = true;
             Inventory.XP += XP;
             ItemManager.SpawnItems(dropTable.GetItem().GetItem());
             onDie?.Invoke();

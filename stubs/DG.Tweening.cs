@@ -19,6 +19,7 @@ namespace DG.Tweening
         internal bool active => running.Contains(this);
         public void Kill() => running.Remove(this);
         internal static void KillAll(object target) => running.RemoveAll(t => t.target == target);
+        internal static bool Any(object target) => running.Exists(t => t.target == target);
 
         internal static Tween To(object target, float duration, Action<float> apply)
         {
@@ -45,6 +46,11 @@ namespace DG.Tweening
                 Engine.Try(() => t.onComplete?.Invoke());
             }
         }
+    }
+
+    public static class DOTween
+    {
+        public static bool IsTweening(object target) => Tween.Any(target);
     }
 
     public static class ShortcutExtensions

@@ -41,6 +41,19 @@ public class Rules
     }
 
     [Fact]
+    public void SecondHitOnADyingEntityGrantsNothing()
+    {
+        Application.persistentDataPath = Play.Folder();
+        Program.Start();
+        foreach (string line in Play.Hub.Split("; ")) Program.Run(line);
+        var crate = Object.FindObjectOfType<DestructableEntity>();
+        int xp = Inventory.XP;
+        crate.Damage(new DamageInfo { damage = 20 });
+        crate.Damage(new DamageInfo { damage = 20 });
+        Assert.Equal(xp + crate.XP, Inventory.XP);
+    }
+
+    [Fact]
     public void HealthBarColourFollowsTheDamage()
     {
         Scenes.Register();
