@@ -60,9 +60,9 @@ public class EnvironmentManager : MonoBehaviour
                 // queued in remove.
                 yield return new WaitForSecondsRealtime(timeperiteration);
             }
+            remove.ForEach(x => entities.Remove(x));
             if (remove.Count != 0)
                 Recount();
-            remove.ForEach(x => entities.Remove(x));
             remove.Clear();
             // With no entities the loop would never yield, so it waits here to avoid freezing.
             if (entities.Count == 0)

@@ -55,6 +55,16 @@ public class SwordScript : HandScript
     {
         input.Attacks.Attack.started -= StartCharge;
         input.Attacks.Attack.canceled -= Attack;
+        Player.BeforeDisable -= Disable;
+        Inventory.UpdateStats -= UpdateStrength;
+    }
+
+    void UpdateStrength() => strength = Inventory.GetStat("Strength").Level;
+
+    void OnDestroy()
+    {
+        // A sword destroyed apart from its player lets go of the player's input and events too.
+        if (input != null) Disable(player);
     }
 
     void Init(Player _player)
@@ -77,8 +87,7 @@ public class SwordScript : HandScript
 
         Player.BeforeDisable += Disable;
         strength = Inventory.GetStat("Strength").Level;
-        // Subscribes a lambda, so it can never be removed.
-        Inventory.UpdateStats += () => strength = Inventory.GetStat("Strength").Level;
+        Inventory.UpdateStats += UpdateStrength;
         input = _player.PlayerInput;
 
         input.Attacks.Attack.started += StartCharge;
