@@ -9,12 +9,12 @@ public static class Extensions
 {
     private const string PATH_TO_ITILES = "InteractionTiles";
 
-    [UnityEngine.RuntimeInitializeOnLoadMethodAttribute(UnityEngine.RuntimeInitializeLoadType.AfterAssembliesLoaded)]
+    [RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.AfterAssembliesLoaded)]
     static void Init()
     {
         // Runs once after assemblies load, before any scene Awake, so GetITile can search the
         // loaded tiles from the first frame.
-        resItiles = UnityEngine.Resources.LoadAll<InteractionTile>(PATH_TO_ITILES).ToList();
+        resItiles = Resources.LoadAll<InteractionTile>(PATH_TO_ITILES).ToList();
     }
 
     public static Vector3Int To3(this Vector2Int v) => new Vector3Int(v.x, v.y, 0);
@@ -25,13 +25,12 @@ public static class Extensions
     /// </summary>
     public static GeneratedTiles GetClosest(this List<GeneratedTiles> l, float h)
     {
-        float height = h;
         GeneratedTiles closest = null;
         float closestDistance = 100;
 
         foreach (GeneratedTiles i in l)
         {
-            float distance = Mathf.Abs(height - i.place);
+            float distance = Mathf.Abs(h - i.place);
 
             if (distance < 0.01)
                 return i;
@@ -49,13 +48,7 @@ public static class Extensions
     {
         // Linear search over every loaded InteractionTile; the first one whose tiles list holds t
         // wins, and null means none does.
-        InteractionTile tile = resItiles.Find(x => x.tiles.Contains(t));
-        if (tile != null)
-        {
-            return tile;
-        }
-
-        return null;
+        return resItiles.Find(x => x.tiles.Contains(t));
     }
     public static Coroutine DOAfter(this MonoBehaviour beh, System.Action a, float wait)
     {
