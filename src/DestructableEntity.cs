@@ -123,7 +123,7 @@ public class DestructableEntity : Entity, IDamageable
             };
         }
         sr.color = Color.red;
-        var colorTween = sr.DOColor(Color.white, .4f);
+        sr.DOColor(Color.white, .4f);
         // A client without authority asks for it and applies the damage once it is granted;
         // several hits in that wait each subtract when it arrives.
         if (Online && !net.HasStateAuthority)

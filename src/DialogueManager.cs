@@ -63,15 +63,13 @@ public class DialogueManager : MonoBehaviour
                 // Step into the "sentences"
                 for (int i = 0; i < s.Length; i++)
                 {
-                    // Get the sentence and turn it into a reference string
-                    string x = s[i];
-                    string dref = x;
+                    // Get the sentence
+                    string dref = s[i];
 
                     // Step into that sentence
                     for (int j = 0; j < dref.Length; j++)
                     {
-                        char c = dref[j];
-                        text += c;
+                        text += dref[j];
                         // At 0.05 seconds a letter, a 40-letter sentence takes 2 seconds to type
                         // out.
                         yield return new WaitForSeconds(WaitPerLetter);
