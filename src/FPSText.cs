@@ -24,7 +24,7 @@ public class FPSText : MonoBehaviour
 
     bool open;
 
-    IEnumerator UPDTEXT() {
+    IEnumerator UpdateText() {
         while (true)
         {
             // Frame rate from the last frame's unscaled time; a 0.016 second frame shows 62. The
@@ -38,7 +38,7 @@ public class FPSText : MonoBehaviour
         open = !open;
         text.enabled = open;
 
-        if (open) update = StartCoroutine(UPDTEXT());
+        if (open) update = StartCoroutine(UpdateText());
         else {
             // Check coroutine, if null then return
             if (update != null) {
