@@ -59,7 +59,7 @@ public class SwordScript : HandScript
         Inventory.UpdateStats -= UpdateStrength;
     }
 
-    void UpdateStrength() => strength = Inventory.GetStat("Strength").Level;
+    void UpdateStrength() => strength = Inventory.GetStat(Inventory.STRENGTH).Level;
 
     void OnDestroy()
     {
@@ -86,7 +86,7 @@ public class SwordScript : HandScript
             return;
 
         Player.BeforeDisable += Disable;
-        strength = Inventory.GetStat("Strength").Level;
+        strength = Inventory.GetStat(Inventory.STRENGTH).Level;
         Inventory.UpdateStats += UpdateStrength;
         input = _player.PlayerInput;
 
