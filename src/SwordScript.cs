@@ -86,7 +86,7 @@ public class SwordScript : HandScript
             return;
 
         Player.BeforeDisable += Disable;
-        strength = Inventory.GetStat(Inventory.STRENGTH).Level;
+        UpdateStrength();
         Inventory.UpdateStats += UpdateStrength;
         input = _player.PlayerInput;
 
